@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class Defines
+{
+	/// <summary>
+	/// Never assigned here, so it stays false.
+	/// </summary>
+	static bool __isDKids;
+
+	static bool __isAppStoreGooglePlayBuild = true;
+
+	public static bool isAppStoreGooglePlayBuild()
+	{
+		return __isAppStoreGooglePlayBuild;
+	}
+
+	
+	public static bool isDKids()
+	{
+		return __isDKids;
+	}
+}
