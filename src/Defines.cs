@@ -7,6 +7,8 @@ public class Defines
 	/// </summary>
 	static bool __isDKids;
 
+	static bool __isSelteRix;
+
 	static bool __isAppStoreGooglePlayBuild = true;
 
 	public static bool isAppStoreGooglePlayBuild()
@@ -18,5 +20,10 @@ public class Defines
 	public static bool isDKids()
 	{
 		return __isDKids;
+	}
+
+	public static bool isSelteRix()
+	{
+		return __isSelteRix;
 	}
 }

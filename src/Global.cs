@@ -109,14 +109,12 @@ public class Global
 
     public void InitDate(DateTime startTime, DateTime currentTime)
     {
-        // Subtracts the current time from the start time, so the day count is negative whenever
-        // the start lies in the past.
-        int dist = (startTime - currentTime).Days;
+        // Whole days from the start time to the current time.
+        int dist = (currentTime - startTime).Days;
         if (!Defines.isDKids())
             Debug.Log("dist " + dist);
 
-        // Thirty-day blocks starting at 1, e.g. 65 days gives 3; integer division truncates toward
-        // zero, so -45 days gives 0.
+        // Thirty-day blocks starting at 1, e.g. 65 days gives 3.
         month = (dist / 30) + 1;
     }
 

@@ -1,0 +1,65 @@
+// Stand-in for Unity's UI package and scene manager: the widgets hold their values, and a click
+// is the host's to give.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events {
+
+	public delegate void UnityAction ();
+
+	public class UnityEvent {
+		List<UnityAction> listeners = new List<UnityAction> ();
+
+		public void AddListener (UnityAction call) {
+			listeners.Add (call);
+		}
+
+		public void Invoke () {
+			foreach (UnityAction call in listeners.ToArray ())
+				call ();
+		}
+	}
+}
+
+namespace UnityEngine.UI {
+
+	public class Graphic : MonoBehaviour {
+		public Color color = Color.white;
+	}
+
+	public class Text : Graphic {
+		public string text;
+	}
+
+	public class Image : Graphic {
+		public Sprite sprite;
+	}
+
+	public class Button : MonoBehaviour {
+		public class ButtonClickedEvent : UnityEngine.Events.UnityEvent {
+		}
+
+		public bool interactable = true;
+		public ButtonClickedEvent onClick = new ButtonClickedEvent ();
+	}
+
+	public class VerticalLayoutGroup : MonoBehaviour {
+	}
+
+	public class ScrollRect : MonoBehaviour {
+		public Transform content;
+		public float verticalNormalizedPosition = 1f;
+
+		public bool IsActive () {
+			return isActiveAndEnabled;
+		}
+	}
+}
+
+namespace UnityEngine.SceneManagement {
+
+	public static class SceneManager {
+		public static void LoadScene (string sceneName) {
+			Engine.LoadScene (sceneName);
+		}
+	}
+}
