@@ -141,8 +141,6 @@ namespace UnityEngine {
 				if (c is MonoBehaviour mb && !mb.awoken && !mb.destroyed) {
 					mb.awoken = true;
 					Guard (() => Send (mb, "Awake", null));
-					if (go.activeInHierarchy)
-						Guard (() => Send (mb, "OnEnable", null));
 				} else if (c is Animator a && !a.awoken) {
 					a.awoken = true;
 					a.OnAwake ();
