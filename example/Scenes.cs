@@ -25,10 +25,6 @@ namespace Example {
 			return sr;
 		}
 
-		static Sprite Blank (string name) {
-			return Engine.BlankSprite (name);
-		}
-
 		static void Camera () {
 			GameObject go = Obj ("Main Camera", null, 0f, 0f, -10f);
 			go.tag = "MainCamera";
@@ -79,7 +75,7 @@ namespace Example {
 			start.AddComponent<BoxCollider2D> ();
 			OpeningStartButton button = start.AddComponent<OpeningStartButton> ();
 			button.opening = opening;
-			button.off = Blank ("start_off");
+			button.off = Engine.BlankSprite ("start_off");
 		}
 	}
 }

@@ -131,8 +131,6 @@ namespace UnityEngine {
 		State current;
 		float time;
 		bool justStarted;
-		internal bool awoken;
-		public string defaultState;
 		public string currentState { get; private set; }
 
 		public void AddState (string name, float length, params (float time, string function)[] events) {
@@ -148,11 +146,6 @@ namespace UnityEngine {
 			currentState = stateName;
 			time = 0f;
 			justStarted = true;
-		}
-
-		internal void OnAwake () {
-			if (defaultState != null)
-				Play (defaultState);
 		}
 
 		internal void Advance (float deltaTime) {

@@ -38,7 +38,6 @@ namespace UnityEngine {
 		public static int ExceptionCount { get; private set; }
 		public static TextWriter Out = Console.Out;
 		public static List<string> Printed = new List<string> ();
-		public static Func<string, GameObject> Prefab;
 
 		public static void Print (string line) {
 			lock (Printed)
@@ -94,10 +93,6 @@ namespace UnityEngine {
 			return live.ToList ();
 		}
 
-		internal static bool IsLive (GameObject go) {
-			return live.Contains (go);
-		}
-
 		/// <summary>Takes a hierarchy out of the scene: it becomes an asset that Instantiate copies.</summary>
 		public static T MakePrefab<T> (T obj) where T : Object {
 			GameObject go = obj as GameObject ?? ((Component)(object)obj).gameObject;
@@ -141,9 +136,6 @@ namespace UnityEngine {
 				if (c is MonoBehaviour mb && !mb.awoken && !mb.destroyed) {
 					mb.awoken = true;
 					Guard (() => Send (mb, "Awake", null));
-				} else if (c is Animator a && !a.awoken) {
-					a.awoken = true;
-					a.OnAwake ();
 				}
 			}
 			foreach (Transform child in go.transform.children.ToList ())
@@ -154,9 +146,13 @@ namespace UnityEngine {
 			try {
 				action ();
 			} catch (Exception e) {
-				ExceptionCount++;
-				Print ("Exception: " + e);
+				Report (e);
 			}
+		}
+
+		static void Report (Exception e) {
+			ExceptionCount++;
+			Print ("Exception: " + e);
 		}
 
 		/// <summary>Runs one frame: input messages, Start, Update, coroutines, animators, destroys, a scene load.</summary>
@@ -261,7 +257,7 @@ namespace UnityEngine {
 		}
 
 		internal static void StopCoroutines (MonoBehaviour owner, string name) {
-			foreach (Routine r in routines.Where (r => r.owner == owner && (name == null || r.name == name)).ToList ())
+			foreach (Routine r in routines.Where (r => r.owner == owner && r.name == name).ToList ())
 				End (r);
 		}
 
@@ -293,8 +289,7 @@ namespace UnityEngine {
 				try {
 					more = top.MoveNext ();
 				} catch (Exception e) {
-					ExceptionCount++;
-					Print ("Exception: " + e);
+					Report (e);
 					End (r);
 					return;
 				}
@@ -385,8 +380,6 @@ namespace UnityEngine {
 				clone.gameObject = go;
 				if (clone is MonoBehaviour mb)
 					mb.awoken = mb.started = false;
-				if (clone is Animator a)
-					a.awoken = false;
 				go.components.Add (clone);
 				map [c] = clone;
 			}

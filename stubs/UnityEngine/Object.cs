@@ -275,13 +275,6 @@ namespace UnityEngine {
 			Engine.StopCoroutines (this, methodName);
 		}
 
-		public void StopAllCoroutines () {
-			Engine.StopCoroutines (this, null);
-		}
-
-		public static void print (object message) {
-			Debug.Log (message);
-		}
 	}
 
 	public class Transform : Component, System.Collections.IEnumerable {
@@ -326,10 +319,6 @@ namespace UnityEngine {
 
 		public Transform GetChild (int index) {
 			return children [index];
-		}
-
-		public Transform Find (string childName) {
-			return children.FirstOrDefault (c => c.name == childName);
 		}
 
 		public void Rotate (Vector3 euler) {

@@ -38,7 +38,6 @@ namespace UnityEngine.UI {
 		public class ButtonClickedEvent : UnityEngine.Events.UnityEvent {
 		}
 
-		public bool interactable = true;
 		public ButtonClickedEvent onClick = new ButtonClickedEvent ();
 	}
 
