@@ -5,7 +5,9 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 
 namespace Example {
 
@@ -30,7 +32,10 @@ namespace Example {
 					Hold (Target (words [1]), 0.1f, null);
 					return "";
 				case "hold":
-					Hold (Target (words [1]), Number (words [2]), null);
+					if (Find (words [1]).GetComponent<Button> () != null)
+						Press (words [1], Number (words [2]));
+					else
+						Hold (Target (words [1]), Number (words [2]), null);
 					return "";
 				case "drag":
 					Hold (Target (words [1]), 0.1f, new Vector3 (Number (words [2]), Number (words [3])));
@@ -90,6 +95,17 @@ namespace Example {
 			Engine.Step ();
 		}
 
+		/// <summary>Presses a UI button (its pointer-down events), holds it, and releases it as a click.</summary>
+		static void Press (string name, float seconds) {
+			GameObject go = Find (name);
+			EventTrigger trigger = go.GetComponent<EventTrigger> ();
+			if (trigger != null)
+				foreach (EventTrigger.Entry entry in trigger.triggers.Where (e => e.eventID == EventTriggerType.PointerDown))
+					entry.callback.Invoke ();
+			Engine.Run (seconds);
+			Click (name);
+		}
+
 		static void Click (string name) {
 			GameObject go = Find (name);
 			Button button = go.GetComponent<Button> ();
@@ -115,12 +131,24 @@ namespace Example {
 			SpriteRenderer sr = go.GetComponent<SpriteRenderer> ();
 			if (sr != null && sr.sprite != null)
 				text.Append (" [" + sr.sprite.name + (sr.color.a < 1f ? string.Format (CultureInfo.InvariantCulture, " alpha {0:F2}", sr.color.a) : "") + "]");
+			Renderer renderer = go.GetComponent<Renderer> ();
+			if (renderer != null && renderer.sortingLayerName != "Default")
+				text.Append (" layer " + renderer.sortingLayerName);
+			Vector2 offset = renderer != null ? renderer.material.mainTextureOffset : Vector2.zero;
+			if (offset.x != 0f || offset.y != 0f)
+				text.AppendFormat (CultureInfo.InvariantCulture, " offset {0:F2},{1:F2}", offset.x, offset.y);
 			Image image = go.GetComponent<Image> ();
 			if (image != null && image.sprite != null)
 				text.Append (" [" + image.sprite.name + "]");
 			Text label = go.GetComponent<Text> ();
 			if (label != null)
 				text.Append (" \"" + label.text + "\"");
+			ScrollRect scrollRect = go.GetComponent<ScrollRect> ();
+			if (scrollRect != null)
+				text.AppendFormat (CultureInfo.InvariantCulture, " scroll {0:F2}", scrollRect.verticalNormalizedPosition);
+			Vortex vortex = go.GetComponent<Vortex> ();
+			if (vortex != null)
+				text.AppendFormat (CultureInfo.InvariantCulture, " vortex {0:F2}", vortex.radius.x);
 			Collider2D collider = go.GetComponent<Collider2D> ();
 			if (collider != null && collider.enabled)
 				text.Append (" (tap)");

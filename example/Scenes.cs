@@ -8,6 +8,7 @@ namespace Example {
 		public static void Register () {
 			Engine.RegisterScene ("Splash", Splash);
 			Engine.RegisterScene ("Opening_Title", OpeningTitle);
+			Engine.RegisterScene ("Menu", Menu);
 		}
 
 		static GameObject Obj (string name, GameObject parent = null, float x = 0f, float y = 0f, float z = 0f) {
@@ -25,10 +26,11 @@ namespace Example {
 			return sr;
 		}
 
-		static void Camera () {
+		static GameObject Camera () {
 			GameObject go = Obj ("Main Camera", null, 0f, 0f, -10f);
 			go.tag = "MainCamera";
 			go.AddComponent<Camera> ();
+			return go;
 		}
 
 		static EMTransition Transition () {
@@ -49,7 +51,9 @@ namespace Example {
 		}
 
 		static void OpeningTitle () {
-			Camera ();
+			GameObject camera = Camera ();
+			camera.AddComponent<UnityStandardAssets.ImageEffects.Vortex> ();
+			camera.AddComponent<VortexCameraController> ();
 			EMTransition emt = Transition ();
 			GameObject opening = Obj ("Opening");
 			opening.SetActive (false);

@@ -16,7 +16,7 @@ public class LoginBounus : TouchObject
         var currentDate = webAPI.GetCurrentDate();
         // Month is counted from the start date and capped at 12, then stored for Start and
         // SetNextStamp.
-        var month = GetTargetMonth(webAPI.GetStartDate(), lastDate);
+        var month = GetTargetMonth(webAPI.GetStartDate(), currentDate);
         Global.GetInstance().SetMonth(month);
 
         // Store builds skip the stamp card entirely, recording the login and removing the card at

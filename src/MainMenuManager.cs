@@ -163,7 +163,7 @@ public class MainMenuManager : MonoBehaviour {
             !book.gameObject.activeSelf &&
             Input.GetKeyDown(KeyCode.Escape))
         {
-            var showingKuku = GetComponent<Kuku>();
+            var showingKuku = FindObjectOfType<Kuku>();
             if (showingKuku == null)
             {
                 DialogManager.Instance.SetLabel("はい", "いいえ", "とじる");

@@ -54,6 +54,23 @@ namespace UnityEngine.UI {
 	}
 }
 
+namespace UnityEngine.EventSystems {
+
+	public enum EventTriggerType {
+		PointerDown,
+	}
+
+	/// <summary>Events a scene wires to a UI object beside its click; the host's player raises them.</summary>
+	public class EventTrigger : MonoBehaviour {
+		public class Entry {
+			public EventTriggerType eventID;
+			public UnityEngine.Events.UnityEvent callback = new UnityEngine.Events.UnityEvent ();
+		}
+
+		public List<Entry> triggers = new List<Entry> ();
+	}
+}
+
 namespace UnityEngine.SceneManagement {
 
 	public static class SceneManager {
