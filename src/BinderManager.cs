@@ -35,6 +35,7 @@ public class BinderManager : MonoBehaviour {
 	public void OnSelectTab(int index)
 	{
 		transform.GetChild (0).GetComponent<Animator> ().Play ("binder_next");
+		FindObjectOfType<SoundManager> ().PlayPage ();
 		SetBinder (index + 1);
 	}
 
