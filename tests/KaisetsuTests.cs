@@ -11,8 +11,8 @@ namespace Tests {
 		/// <summary>A number read from the scene: a NumberSprite's digits, by the object's name.</summary>
 		delegate int Shown (string name);
 
-		/// <summary>Per scene: the answer from the numbers shown, the item drawn and how many of it, a text the scene must show.</summary>
-		record Draw (string Scene, Func<Shown, int> Answer, string Item, Func<Shown, int> Items, Func<Shown, string> Shows = null);
+		/// <summary>Per scene: the answer from the numbers shown, the item drawn and how many of it, a text the scene must show, the table's row.</summary>
+		record Draw (string Scene, Func<Shown, int> Answer, string Item, Func<Shown, int> Items, Func<Shown, string> Shows = null, string Dan = null);
 
 		static readonly Draw[] Draws = {
 			new Draw ("Add1", n => n ("TopNum") + n ("BottomNum"), "Bird", n => n ("TopNum") + n ("BottomNum")),
@@ -22,18 +22,16 @@ namespace Tests {
 			new Draw ("Sub2", n => n ("AllNumber") - n ("EatNumber"), "Dorayaki", n => n ("AllNumber")),
 			new Draw ("Sub3", n => n ("ManaNumber") - n ("UseNumber"), "Coin", n => Coins (n ("ManaNumber"))),
 			new Draw ("Mul1", n => n ("CakeNumber1") * n ("BoxNumber1"), "Cakebox", n => n ("BoxNumber1"),
-				n => "Cakebox(Clone) [cakebox_" + n ("CakeNumber1")),
+				n => "Cakebox(Clone) [cakebox_" + n ("CakeNumber1"), "CakeNumber1"),
 			new Draw ("Mul2", n => n ("CookieNumber") * n ("TrayNumber"), "Cookietray", n => n ("TrayNumber"),
-				n => "Word1 [kakezan_" + n ("CookieNumber") + "x" + n ("TrayNumber")),
+				n => "Word1 [kakezan_" + n ("CookieNumber") + "x" + n ("TrayNumber"), "CookieNumber"),
 			new Draw ("Mul3", n => n ("Target") * n ("PointNumber"), "Target", n => n ("Target"),
-				n => "Target(Clone) [target_" + n ("PointNumber")),
+				n => "Target(Clone) [target_" + n ("PointNumber"), "PointNumber"),
 			new Draw ("Div1", n => n ("OnigiriNumber") / 2, "Onigiri", n => n ("OnigiriNumber")),
 			new Draw ("Div2", n => n ("SandwichNumber") / n ("HitoNumber"), "Sandwich", n => n ("SandwichNumber"),
-				n => n ("KakeLeftNumber") * n ("KakeRightNumber") == n ("KakeAns") ? "Sandwich" : "a wrong check"),
+				n => "KakeRightNumber\n      N1 [" + n ("SandwichNumber") / n ("HitoNumber")),
 			new Draw ("Div3", n => n ("CookieNumber") / n ("HitoNumber"), "Hito", n => n ("HitoNumber")),
 		};
-
-		static readonly string[] Dans = { "CakeNumber1", "CookieNumber", "PointNumber" };
 
 		static int Coins (int yen) {
 			return yen / 10 + yen % 10;
@@ -76,8 +74,8 @@ namespace Tests {
 					shown = game.Do ("tap Koma4", "wait 0.6", "show");
 					Assert.Contains ("MangaBg [" + Draws [s].Scene.ToLower () + "_manga alpha 0.00]", shown);
 					Assert.Contains ("TapFinger [tap_finger]", shown);
-					if (scene.Contains ("Mul")) {
-						string dan = "Kuku [kuku_" + Number (shown, Dans [s - 6]) + "]";
+					if (Draws [s].Dan != null) {
+						string dan = "Kuku [kuku_" + Number (shown, Draws [s].Dan) + "]";
 						shown = game.Do ("tap KukuButton", "show");
 						Assert.Contains (dan, shown);
 						Assert.DoesNotContain ("KukuLeft", shown);
