@@ -68,6 +68,7 @@ namespace UnityEngine {
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
+		internal bool seen;
 		Material ownMaterial;
 
 		public Material material {
@@ -124,6 +125,7 @@ namespace UnityEngine {
 	public class Animator : Behaviour {
 		class State {
 			public float length;
+			public Vector3 move;
 			public List<(float time, string function)> events;
 		}
 
@@ -135,6 +137,11 @@ namespace UnityEngine {
 
 		public void AddState (string name, float length, params (float time, string function)[] events) {
 			states [name] = new State { length = length, events = events.OrderBy (e => e.time).ToList () };
+		}
+
+		/// <summary>Makes a state move its object by `by` over its length, as a clip's position curve would.</summary>
+		public void AddMotion (string name, Vector3 by) {
+			states [name].move = by;
 		}
 
 		public void Play (string stateName) {
@@ -157,6 +164,8 @@ namespace UnityEngine {
 			justStarted = false;
 			if (!first)
 				time = Math.Min (time + deltaTime, state.length);
+			if (state.length > 0f)
+				transform.localPosition += state.move * ((time - from) / state.length);
 			foreach (var e in state.events) {
 				if (current != state)
 					break;

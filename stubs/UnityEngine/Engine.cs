@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: scene loading, the lifecycle messages, coroutines,
-// animators, destroys and the mouse messages that a touch turns into.
+// animators, OnBecameInvisible, destroys and the mouse messages that a touch turns into.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -155,7 +155,7 @@ namespace UnityEngine {
 			Print ("Exception: " + e);
 		}
 
-		/// <summary>Runs one frame: input messages, Start, Update, coroutines, animators, destroys, a scene load.</summary>
+		/// <summary>Runs one frame: input messages, Start, Update, coroutines, animators, visibility, destroys, a scene load.</summary>
 		public static void Step () {
 			Frame++;
 			Time.time += Time.deltaTime;
@@ -182,6 +182,7 @@ namespace UnityEngine {
 					foreach (Animator a in go.GetComponents<Animator> ())
 						if (a.enabled)
 							Guard (() => a.Advance (Time.deltaTime));
+			SendBecameInvisible ();
 			FlushDestroys ();
 			Input.EndFrame ();
 			if (sceneToLoad != null) {
@@ -189,6 +190,24 @@ namespace UnityEngine {
 				sceneToLoad = null;
 				LoadNow (name);
 			}
+		}
+
+		/// <summary>Sends OnBecameInvisible to each object whose renderer has just left the main camera's view.</summary>
+		static void SendBecameInvisible () {
+			Camera camera = Camera.main;
+			if (camera == null)
+				return;
+			Vector3 c = camera.transform.position;
+			float h = camera.orthographicSize, w = h * Screen.width / Screen.height;
+			foreach (GameObject go in live.ToList ())
+				if (go.activeInHierarchy)
+					foreach (Renderer r in go.GetComponents<Renderer> ()) {
+						Bounds b = r.bounds;
+						bool seen = r.enabled && Math.Abs (b.center.x - c.x) <= w + b.extents.x && Math.Abs (b.center.y - c.y) <= h + b.extents.y;
+						if (r.seen && !seen)
+							Guard (() => Send (go, "OnBecameInvisible", null));
+						r.seen = seen;
+					}
 		}
 
 		public static void Run (float seconds) {
