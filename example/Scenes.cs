@@ -9,6 +9,8 @@ namespace Example {
 			Engine.RegisterScene ("Splash", Splash);
 			Engine.RegisterScene ("Opening_Title", OpeningTitle);
 			Engine.RegisterScene ("Menu", Menu);
+			Engine.RegisterScene ("Battle", Battle);
+			Engine.RegisterScene ("Gacha", Gacha);
 		}
 
 		static GameObject Obj (string name, GameObject parent = null, float x = 0f, float y = 0f, float z = 0f) {
