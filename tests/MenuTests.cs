@@ -12,11 +12,11 @@ namespace Tests {
 		/// <summary>From the launch to the menu, opened and lit.</summary>
 		const string ToMenu = "wait 21";
 
-		static WebAPI Api {
+		internal static WebAPI Api {
 			get { return UnityEngine.Object.FindObjectOfType<WebAPI> (); }
 		}
 
-		static UserObject Saved (Game game) {
+		internal static UserObject Saved (Game game) {
 			game.Do ("wait 0.1");
 			return JsonUtility.FromJson<UserObject> (game.Backend.StoredObject (SaveData.GetSEUID ()));
 		}
