@@ -200,17 +200,16 @@ namespace Example {
 		static void Gacha () {
 			GameObject machine = Obj ("GachaMachine", null, 0f, 0.8f, 1f);
 			Gacha gacha = machine.AddComponent<Gacha> ();
-			foreach (var (part, x, y, w, h) in new[] { ("head", 0f, 2f, 4f, 2f), ("hand_l", -2.6f, 0f, 1f, 1.5f), ("hand_r", 2.6f, 0f, 1f, 1.5f), ("body", 0f, 0f, 4f, 2.5f), ("daiza", 0f, -2.4f, 5f, 1f) }) {
-				SpriteRenderer sr = Art (Obj (part, machine, x, y), "gacha_" + part, w, h);
-				Sprite gold = Engine.BlankSprite ("gacha_" + part + "_gold", w, h);
-				switch (part) {
-				case "head": gacha.head = sr; gacha.goldHead = gold; break;
-				case "hand_l": gacha.handL = sr; gacha.goldHandL = gold; break;
-				case "hand_r": gacha.handR = sr; gacha.goldHandR = gold; break;
-				case "body": gacha.body = sr; gacha.goldBody = gold; break;
-				default: gacha.daiza = sr; gacha.goldDaiza = gold; break;
-				}
-			}
+			gacha.head = Art (Obj ("Head", machine, 0f, 2f), "gacha_head", 4f, 2f);
+			gacha.goldHead = Engine.BlankSprite ("gacha_head_gold", 4f, 2f);
+			gacha.handL = Art (Obj ("HandL", machine, -2.6f, 0f), "gacha_hand_l", 1f, 1.5f);
+			gacha.goldHandL = Engine.BlankSprite ("gacha_hand_l_gold", 1f, 1.5f);
+			gacha.handR = Art (Obj ("HandR", machine, 2.6f, 0f), "gacha_hand_r", 1f, 1.5f);
+			gacha.goldHandR = Engine.BlankSprite ("gacha_hand_r_gold", 1f, 1.5f);
+			gacha.body = Art (Obj ("Body", machine), "gacha_body", 4f, 2.5f);
+			gacha.goldBody = Engine.BlankSprite ("gacha_body_gold", 4f, 2.5f);
+			gacha.daiza = Art (Obj ("Daiza", machine, 0f, -2.4f), "gacha_daiza", 5f, 1f);
+			gacha.goldDaiza = Engine.BlankSprite ("gacha_daiza_gold", 5f, 1f);
 			gacha.goldParticle = Particle (machine, "Gacha");
 
 			GameObject root = Obj ("GachaManager");
