@@ -138,15 +138,15 @@ namespace Tests {
 				Assert.False (open ().useGold);
 				cards [17] = cards [32] = true;
 				Assert.False (open ().useGold);
-				foreach (int i in Enumerable.Range (18, 6))
+				foreach (int i in Enumerable.Range (24, 6))
 					cards [i] = true;
-				Assert.Equal (33, open ().goaldCardIndex);
+				Assert.Equal (34, open ().goaldCardIndex);
 				string shown = game.Do ("show");
 				Assert.Contains ("Head [gacha_head_gold]", shown);
 				Assert.Contains ("Daiza [gacha_daiza_gold]", shown);
 				Assert.Contains ("Particle layer Gacha", shown);
-				Assert.Contains ("Front [vol1/card/card_034.png]", game.Do ("tap Suzu", "wait 2.1", "show"));
-				Assert.True (MenuTests.Saved (game).card_1 [33]);
+				Assert.Contains ("Front [vol1/card/card_035.png]", game.Do ("tap Suzu", "wait 2.1", "show"));
+				Assert.True (MenuTests.Saved (game).card_1 [34]);
 			}
 		}
 
