@@ -11,6 +11,8 @@ namespace Example {
 			Engine.RegisterScene ("Menu", Menu);
 			Engine.RegisterScene ("Incentive", Incentive);
 			RegisterKaisetsu ();
+			Engine.RegisterScene ("Battle", Battle);
+			Engine.RegisterScene ("Gacha", Gacha);
 		}
 
 		static GameObject Obj (string name, GameObject parent = null, float x = 0f, float y = 0f, float z = 0f) {
