@@ -28,7 +28,7 @@ namespace Tests {
 		}
 
 		/// <summary>Waits for the cards, reads the problem and the cards from `show`, taps the right card or a wrong one; gives the number tapped.</summary>
-		static int Answer (Game game, bool right) {
+		internal static int Answer (Game game, bool right) {
 			string shown = game.Do ("show");
 			for (int i = 0; i < 60 && !shown.Contains ("Nobita [card_nobita] (tap)"); i++)
 				shown = game.Do ("wait 0.5", "show");

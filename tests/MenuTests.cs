@@ -249,8 +249,10 @@ namespace Tests {
 			using (var game = new Game ()) {
 				game.Do (ToMenu, "hold MulButton 0.5", "drag MondaiBar -3.5 -1.5", "drag KaisetsuBar -7.8 -2.2",
 					"click Month1", "wait 0.3", "tap Level1", "click Use", "wait 1.2");
-				Assert.Equal ("Battle", Engine.SceneName);
-				UnityEngine.SceneManagement.SceneManager.LoadScene ("Menu");
+				for (int i = 0; i < 10; i++)
+					BattleTests.Answer (game, false);
+				game.Do ("wait 18.1", "tap BattleResult(Clone)", "wait 1.2");
+				Assert.Equal ("Menu", Engine.SceneName);
 				string shown = game.Do ("wait 0.5", "show");
 				Assert.Contains ("Level1 [level_1_on]", shown);
 				Assert.Contains ("KukuButton [kuku_button_off]", shown);
