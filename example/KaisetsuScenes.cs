@@ -66,7 +66,7 @@ namespace Example {
 				KaisetsuButton button = Touchable<KaisetsuButton> ("Button" + (i + 1), manager.buttonBar.gameObject, -3f + 3f * i, 0f, "answer_button", 2f, 1f);
 				button.onSprite = Engine.BlankSprite ("answer_button", 2f, 1f);
 				button.offSprite = Engine.BlankSprite ("answer_button_off", 2f, 1f);
-				button.numberSprite = Number ("Number", button.gameObject, 0f, 0f);
+				button.numberSprite = Digits ("Number", button.gameObject, 0f, 0f);
 				manager.buttonBar.buttons [i] = button;
 			}
 			KaisetsuReturnButton back = Touchable<KaisetsuReturnButton> ("ReturnButton", panel, -7.5f, 4f, "return_button", 1.5f, 1f);
@@ -79,9 +79,9 @@ namespace Example {
 				object value;
 				if (field.FieldType == typeof(NumberSprite) && name.StartsWith ("Koma")) {
 					int index = char.IsDigit (name [4]) ? name [4] - '1' : 6;
-					value = Number (name, komas [index].serifuSprites [0].gameObject, 0f, 0f);
+					value = Digits (name, komas [index].serifuSprites [0].gameObject, 0f, 0f);
 				} else if (field.FieldType == typeof(NumberSprite))
-					value = Number (name, panel, x += 1.5f, 4.3f);
+					value = Digits (name, panel, x += 1.5f, 4.3f);
 				else if (field.FieldType == typeof(KakezanWord))
 					value = Word (name, panel, x += 1.5f);
 				else if (field.FieldType == typeof(KaisetsuKukuButton)) {
@@ -102,17 +102,6 @@ namespace Example {
 			Art (go, sprite, width, height);
 			go.AddComponent<BoxCollider2D> ();
 			return go.AddComponent<T> ();
-		}
-
-		/// <summary>Digits "0".."9": the tens and ones sprites for two digits, or the single one.</summary>
-		static NumberSprite Number (string name, GameObject parent, float x, float y) {
-			GameObject go = Obj (name, parent, x, y);
-			NumberSprite number = go.AddComponent<NumberSprite> ();
-			number.numberSprites = Enumerable.Range (0, 10).Select (n => Engine.BlankSprite (n.ToString (), 0.4f, 0.6f)).ToArray ();
-			number.n2_10 = Art (Obj ("N2_10", go, -0.2f, 0f), "0", 0.4f, 0.6f);
-			number.n2_1 = Art (Obj ("N2_1", go, 0.2f, 0f), "0", 0.4f, 0.6f);
-			number.n1 = Art (Obj ("N1", go), "0", 0.4f, 0.6f);
-			return number;
 		}
 
 		/// <summary>The spoken product, one sprite per pair in row-major order: "kakezan_3x7".</summary>
