@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
@@ -43,7 +44,7 @@ public class UserObject
 		if (last_date==null || last_date.Length==0) {
 			return new DateTime(2000, 1, 1);
 		}
-		return DateTime.Parse (last_date);
+		return DateTime.Parse (last_date, CultureInfo.InvariantCulture);
 	}
 
 	public void SetLastDate(string date)
@@ -287,6 +288,10 @@ public class WebAPI : MonoBehaviour {
             UnityEngine.Debug.Log(">> www.text length " + (www.text == null ? 0 : www.text.Length));
 		}
 
+		if (www.error != null && www.error.Length > 0) {
+			yield break;
+		}
+
 		apiToken = JsonUtility.FromJson<APIToken> (www.text);
 
 		if (!Defines.isSelteRix ()) {
@@ -419,7 +424,7 @@ public class WebAPI : MonoBehaviour {
 
 	public void SetLastDate(DateTime lastDate)
 	{
-		userObject.SetLastDate (lastDate.ToShortDateString ());
+		userObject.SetLastDate (lastDate.ToString ("d", CultureInfo.InvariantCulture));
 	}
 
 	public DateTime GetLastDate()

@@ -88,6 +88,19 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void ABackendLostBeforeTheTokenLeavesTheObjectUnaskedAndTheOpeningAsksToCheckTheConnection () {
+			using (var game = new Game ()) {
+				while (!game.Paths ().Contains ("GET userdata/users/status/2"))
+					Engine.Step ();
+				game.Backend.Stop ();
+				game.Do ("wait 20");
+				Assert.Equal (0, Engine.ExceptionCount);
+				Assert.DoesNotContain ("GET userdata/users/objects/__android__", game.Paths ());
+				Assert.True (DialogManager.Instance.IsOpen);
+			}
+		}
+
+		[Fact]
 		public void OpeningWithTheBackendUnreachableAsksToCheckTheConnectionAndQuits () {
 			using (var game = new Game (reachable: false)) {
 				game.Do ("wait 18");
