@@ -46,12 +46,15 @@ public class APITask : MonoBehaviour
         }
 
         Logger.Log(">>> post send api " + sendAPI.api);
-        string param = null;
-        foreach (string key in sendAPI.param.Keys)
+        string param = string.Empty;
+        if (sendAPI.param != null)
         {
-            // Each pair ends with '&'; for example {a:"1", b:"2"} becomes "a=1&b=2&". Only values
-            // are URL-escaped.
-            param += string.Format("{0}={1}&", key, WWW.EscapeURL(sendAPI.param[key]));                
+            foreach (string key in sendAPI.param.Keys)
+            {
+                // Each pair ends with '&'; for example {a:"1", b:"2"} becomes "a=1&b=2&". Only values
+                // are URL-escaped.
+                param += string.Format("{0}={1}&", key, WWW.EscapeURL(sendAPI.param[key]));                
+            }
         }
         // The values are URL-escaped, so ASCII is enough for them.
         Byte[] data = System.Text.Encoding.ASCII.GetBytes(param);

@@ -70,6 +70,13 @@ namespace Tests {
 				game.Do ("wait 0.1");
 				Assert.Equal ("It is not connected to the Internet", answer ["error"]);
 				Assert.Equal (before, game.Backend.Requests.Count);
+
+				Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+				answer = null;
+				UnityEngine.Object.FindObjectOfType<APITask> ().Post ("https://apps.kidsapi.example/users/token?", new Dictionary<string, string> (), json => answer = json);
+				game.Do ("wait 0.1");
+				Assert.Equal ("POST apps/users/token", game.Paths ().Last ());
+				Assert.NotNull (answer);
 			}
 		}
 	}
