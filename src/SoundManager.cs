@@ -47,6 +47,8 @@ public class SoundManager : MonoBehaviour {
 	public AudioSource bgmAudioSource;
 	public AudioSource seAudioSource;  
 
+	private float bgmVolume = -1f;
+
 	void Awake(){
 		// Keeps music playing across scene loads; loading a scene that holds another copy would
 		// create a second manager.
@@ -232,18 +234,20 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Drops the music to 0.1 for four seconds, then puts back the earlier volume.
+	/// Drops the music to 0.1 for four seconds, then puts back the volume from before the first drop.
 	/// </summary>
 	IEnumerator ChangeBgmVolume(){
-		float v = bgmAudioSource.volume;
+		if (bgmVolume < 0f)
+			bgmVolume = bgmAudioSource.volume;
 		bgmAudioSource.volume = 0.1f;
 		yield return new WaitForSeconds(4f);
-		bgmAudioSource.volume = v;
+		bgmAudioSource.volume = bgmVolume;
+		bgmVolume = -1f;
 	}
 
 	public void PlayGachaGet(){
-		// If this is called again within the four seconds, the second run saves 0.1 as the volume
-		// and then restores 0.1, leaving the music quiet.
+		// A call within the four seconds starts them again.
+		StopCoroutine ("ChangeBgmVolume");
 		StartCoroutine ("ChangeBgmVolume");
 		
 		AudioClip se = (AudioClip)Resources.Load(SE_19.Replace(".mp3",string.Empty));

@@ -116,6 +116,12 @@ namespace Tests {
 				Assert.Equal (0.1f, music.volume);
 				game.Do ("wait 4");
 				Assert.Equal (1f, music.volume);
+				SoundManager sound = UnityEngine.Object.FindObjectOfType<SoundManager> ();
+				sound.PlayGachaGet ();
+				game.Do ("wait 1");
+				sound.PlayGachaGet ();
+				game.Do ("wait 4.1");
+				Assert.Equal (1f, music.volume);
 				foreach (string audio in new[] { "effect Sounds/SE24", "effect Sounds/SE26", "effect Sounds/SE19" })
 					Assert.Contains ("audio: " + audio, Engine.Printed);
 				game.Do ("tap GachaManager", "wait 1.2");
