@@ -19,8 +19,8 @@ public class KaisetsuMul3Manager : KaisetsuManager
         pointNum = Random.Range(7, 10);
 
         komaf1.SetNumber(targetNum * pointNum);
-        // Unlike the other multiplication scenes, the count is the left operand here.
-        word.SetNumber(targetNum, pointNum);
+        // The dan (the point value) is the left operand, as on the table button.
+        word.SetNumber(pointNum, targetNum);
         pointNumber.SetNumber(pointNum);
 
         kukuButton.SetDan(pointNum);

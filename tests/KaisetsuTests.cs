@@ -11,7 +11,7 @@ namespace Tests {
 		/// <summary>A number read from the scene: a NumberSprite's digits, by the object's name.</summary>
 		delegate int Shown (string name);
 
-		/// <summary>Per scene: the answer from the numbers shown, the item drawn and how many of it, a text the scene must show, the table's row.</summary>
+		/// <summary>Per scene: the answer from the numbers shown, the item drawn and how many of it, texts the scene must show ('|' between them), the table's row.</summary>
 		record Draw (string Scene, Func<Shown, int> Answer, string Item, Func<Shown, int> Items, Func<Shown, string> Shows = null, string Dan = null);
 
 		static readonly Draw[] Draws = {
@@ -26,7 +26,7 @@ namespace Tests {
 			new Draw ("Mul2", n => n ("CookieNumber") * n ("TrayNumber"), "Cookietray", n => n ("TrayNumber"),
 				n => "Word1 [kakezan_" + n ("CookieNumber") + "x" + n ("TrayNumber"), "CookieNumber"),
 			new Draw ("Mul3", n => n ("Target") * n ("PointNumber"), "Target", n => n ("Target"),
-				n => "Target(Clone) [target_" + n ("PointNumber"), "PointNumber"),
+				n => "Target(Clone) [target_" + n ("PointNumber") + "|Word [kakezan_" + n ("PointNumber") + "x" + n ("Target"), "PointNumber"),
 			new Draw ("Div1", n => n ("OnigiriNumber") / 2, "Onigiri", n => n ("OnigiriNumber")),
 			new Draw ("Div2", n => n ("SandwichNumber") / n ("HitoNumber"), "Sandwich", n => n ("SandwichNumber"),
 				n => "KakeRightNumber\n      N1 [" + n ("SandwichNumber") / n ("HitoNumber")),
@@ -116,7 +116,8 @@ namespace Tests {
 						Shown n = name => Number (shown, name);
 						int answer = draw.Answer (n);
 						Assert.Equal (draw.Items (n), Number (shown, draw.Item));
-						Assert.Contains (draw.Shows?.Invoke (n) ?? "", shown);
+						foreach (string part in (draw.Shows?.Invoke (n) ?? "").Split ('|'))
+							Assert.Contains (part, shown);
 						int[] buttons = { n ("Button1"), n ("Button2"), n ("Button3") };
 						Assert.Contains (answer, buttons);
 						Assert.Equal (3, buttons.Distinct ().Count ());
