@@ -110,7 +110,7 @@ public class GachaManager : TouchObject {
 		wWWFileLoader.GetCardUrlSprite (gachaCard.GetFrontRenderer (), setCardVol, setCardVal, false);
 		wWWFileLoader.GetCardUrlSprite (gachaCard.GetBackRenderer (), setCardVol, setCardVal, true);
 
-		FindObjectOfType<WebAPI> ().OnCardGetted (Global.GetInstance ().GetVolForSelectMonth (), setCardVal);
+		FindObjectOfType<WebAPI> ().OnCardGetted (setCardVol, setCardVal);
 	}
 
 	public void OnEndGacha()
