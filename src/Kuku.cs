@@ -40,8 +40,7 @@ public class Kuku : MonoBehaviour
     }
 
     /// <summary>
-    /// Full browsing from the first dan; the arrows are not re-enabled, so a visit opened with
-    /// isOnly keeps them hidden.
+    /// Full browsing from the first dan, with the arrows shown.
     /// </summary>
     public void OnOpen()
     {
@@ -51,11 +50,9 @@ public class Kuku : MonoBehaviour
     public void OnOpen(Dan dan, bool isOnly)
     {
         this.dan = dan;
-        // Single-dan mode hides the arrows; no branch here turns them back on.
-        if (isOnly) {
-            leftButton.SetActive(false);
-            rightButton.SetActive(false);
-        }
+        // Single-dan mode hides the arrows; full browsing shows them.
+        leftButton.SetActive(!isOnly);
+        rightButton.SetActive(!isOnly);
         UpdatePage();
         gameObject.SetActive(true);
     }
