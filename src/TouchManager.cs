@@ -45,12 +45,9 @@ public class TouchManager : MonoBehaviour {
 
 					if (c) {
 
-						// The object that is finally chosen comes from a downward raycast from the
-						// point, not from c.
-						RaycastHit2D hit = Physics2D.Raycast ((Vector2)pos, -Vector2.up);
-						if (hit && hit.collider.gameObject.GetComponent<TouchObject>()) {
+						if (c.gameObject.GetComponent<TouchObject>()) {
 
-							touchObject = (TouchObject)hit.collider.gameObject.GetComponent<TouchObject> ();
+							touchObject = (TouchObject)c.gameObject.GetComponent<TouchObject> ();
 							touchObject.OnTouchDown ();
 							pressed = true;
 						}

@@ -221,23 +221,11 @@ namespace UnityEngine {
 		}
 	}
 
-	public struct RaycastHit2D {
-		public Collider2D collider;
-
-		public static implicit operator bool (RaycastHit2D hit) {
-			return hit.collider != null;
-		}
-	}
-
 	public static class Physics2D {
 		public static Collider2D[] OverlapPointAll (Vector2 point) {
 			return Object.FindObjectsOfType<Collider2D> ()
 				.Where (c => c.enabled && c.bounds.Contains (new Vector3 (point.x, point.y, c.bounds.center.z)))
 				.OrderBy (c => c.transform.position.z).ToArray ();
-		}
-
-		public static RaycastHit2D Raycast (Vector2 origin, Vector2 direction) {
-			return new RaycastHit2D { collider = OverlapPointAll (origin).FirstOrDefault () };
 		}
 	}
 
