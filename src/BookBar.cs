@@ -24,6 +24,9 @@ public class BookBar : TouchObject
 
     public override void OnTouchDrag(Vector2 tapPoint)
     {
+        if (!Enable()) {
+            return;
+        }
         DragObjet(tapPoint);
     }
 

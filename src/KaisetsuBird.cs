@@ -15,7 +15,9 @@ public class KaisetsuBird : TouchObject {
 	public override void Update () {
 	}
 
-	public override void OnTouchDown(){}
+	public override void OnTouchDown(){
+		OnMouseDown();
+	}
 
 	public override void OnTouchDrag(Vector2 tapPoint){
 		Drag(tapPoint);	

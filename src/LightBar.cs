@@ -20,6 +20,9 @@ public class LightBar : TouchObject
 
     public override void OnTouchDrag(Vector2 tapPoint)
     {
+        if (!Enable()) {
+            return;
+        }
         DragObjet(tapPoint);
     }
 

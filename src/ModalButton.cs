@@ -37,6 +37,7 @@ public class ModalButton : TouchObject {
 
 	public override void OnTouchUp()
     {
+        OnMouseUp();
     }
 
     void OnMouseDown()
