@@ -28,8 +28,9 @@ public class SELibListener : MonoBehaviour {
 		
 			AndroidJavaObject ajo = activity.Call<AndroidJavaObject>("getIntent"); 
 			AndroidJavaObject bundle = ajo.Call<AndroidJavaObject>("getExtras");    
-			string udid = bundle.Call<string>("getString", "USERID");
-			string kitsId = bundle.Call<string>("getString", "ID");
+			// A launch without extras has no bundle.
+			string udid = bundle == null ? null : bundle.Call<string>("getString", "USERID");
+			string kitsId = bundle == null ? null : bundle.Call<string>("getString", "ID");
 			if(kitsId == null || kitsId.Length == 0) {
 				kitsId = "__not_dkits__";
 			}
@@ -38,7 +39,9 @@ public class SELibListener : MonoBehaviour {
 			if(!Defines.isDKids()) {
 				Debug.Log (">>>>>>> 6 udid " + udid);
 			}
-			bundle.Dispose();
+			if (bundle != null) {
+				bundle.Dispose();
+			}
 			ajo.Dispose();
 			activity.Dispose();
 			SELib.Instance().SetUDID(udid);
