@@ -35,7 +35,7 @@ public class BattleEnemyManager : MonoBehaviour {
 	
 	public void CreateEnemy(Global.OperatorType operatorType) {
 		opeType = operatorType;
-		currentEnemy = (BattleEnemy)Instantiate(Resources.Load<BattleEnemy>(enemyNames[(int)opeType] + (enemyIndex + 1)));
+		currentEnemy = Instantiate(Resources.Load<BattleEnemy>(enemyNames[(int)opeType] + (enemyIndex + 1)));
 		
 		currentEnemy.SetHp(enemyHpList[enemyIndex]);
 		currentEnemy.transform.parent = transform;
@@ -104,7 +104,7 @@ public class BattleEnemyManager : MonoBehaviour {
 		Sprite[] list = new Sprite[3];
 
 		for(int i = 0; i < list.Length; ++i) {
-			BattleEnemy be = (BattleEnemy)Instantiate(Resources.Load<BattleEnemy>(enemyNames[(int)opeType] + (i + 1)));
+			BattleEnemy be = Instantiate(Resources.Load<BattleEnemy>(enemyNames[(int)opeType] + (i + 1)));
 			list[i] = be.GetSprite();
 			Destroy(be.gameObject);
 		}

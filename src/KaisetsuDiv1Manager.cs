@@ -20,7 +20,7 @@ public class KaisetsuDiv1Manager : KaisetsuManager
 
         onigiriNumber.SetNumber(onigiriNum);
         for (int i = 0; i < onigiriNum; i++) {
-            KaisetsuOnigiri onigiri = Instantiate(onigiriPrefab) as KaisetsuOnigiri;
+            KaisetsuOnigiri onigiri = Instantiate(onigiriPrefab);
             onigiri.SetRandomPosition();
             onigiri.transform.parent = transform;
         }

@@ -28,7 +28,7 @@ public class KaisetsuDiv2Manager : KaisetsuManager
         kakeAns.SetNumber(sandwichNum);
 
         for (int i = 0; i < sandwichNum; i++) {
-            KaisetsuSandwich sandwich = Instantiate(sandwichPrefab) as KaisetsuSandwich;
+            KaisetsuSandwich sandwich = Instantiate(sandwichPrefab);
             sandwich.SetRandomPosition();
             sandwich.transform.parent = transform;
         }

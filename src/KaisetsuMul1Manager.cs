@@ -38,7 +38,7 @@ public class KaisetsuMul1Manager : KaisetsuManager
 
         // One box per count; each box shows cakeNum cakes through its sprite.
         for (int i = 0; i < boxNum; i++) {
-            KaisetsuCakebox cakebox = Instantiate(cakeboxPrefab) as KaisetsuCakebox;
+            KaisetsuCakebox cakebox = Instantiate(cakeboxPrefab);
             cakebox.SetCakeboxSprite(cakeNum);
             cakebox.SetPosition(i);
             cakebox.transform.parent = transform;

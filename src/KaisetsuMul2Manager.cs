@@ -36,7 +36,7 @@ public class KaisetsuMul2Manager : KaisetsuManager
         kukuButton.SetDan(cookieNum);
 
         for (int i = 0; i < trayNum; i++) {
-            KaisetsuCookietray tray = Instantiate(cookietrayPrefab) as KaisetsuCookietray;
+            KaisetsuCookietray tray = Instantiate(cookietrayPrefab);
             tray.SetTraySprite(cookieNum);
             tray.SetPosition(i);
             tray.transform.parent = transform;

@@ -26,7 +26,7 @@ public class KaisetsuMul3Manager : KaisetsuManager
         kukuButton.SetDan(pointNum);
         
         for (int i = 0; i < targetNum; i++) {
-            KaisetsuTargetItem target = Instantiate(targetPrefab) as KaisetsuTargetItem;
+            KaisetsuTargetItem target = Instantiate(targetPrefab);
             target.SetTargetSprite(pointNum);
             target.SetPosition(i);
             target.transform.parent = transform;

@@ -26,7 +26,7 @@ public class KaisetsuSub1Manager : KaisetsuManager
         remainingNumber.SetNumber(remainingNum);
 
         for (int i = 0; i < allNum; i++) {
-            KaisetsuDorayaki dorayaki = Instantiate(dorayakiPrefab) as KaisetsuDorayaki;
+            KaisetsuDorayaki dorayaki = Instantiate(dorayakiPrefab);
             dorayaki.SetPosition(i);
             dorayaki.transform.parent = transform;
         }

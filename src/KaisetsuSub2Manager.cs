@@ -24,7 +24,7 @@ public class KaisetsuSub2Manager : KaisetsuManager
         eatNumber.SetNumber(eatNum);
 
         for (int i = 0; i < allNum; i++) {
-            KaisetsuDorayaki dorayaki = Instantiate(dorayakiPrefab) as KaisetsuDorayaki;
+            KaisetsuDorayaki dorayaki = Instantiate(dorayakiPrefab);
             dorayaki.SetPosition(i);
             dorayaki.transform.parent = transform;
         }

@@ -21,12 +21,12 @@ public class KaisetsuSub3Manager : KaisetsuManager
         // Splits manaNum into tens and ones, for example 37 gives 3 coins with SetYen(false) and 7
         // with SetYen(true).
         for (int i = 0; i < manaNum / 10; i++) {
-            KaisetsuCoin coin = Instantiate(coinPrefab) as KaisetsuCoin;
+            KaisetsuCoin coin = Instantiate(coinPrefab);
             coin.SetYen(false);
             coin.transform.parent = transform;
         }
         for (int i = 0; i < manaNum % 10; i++) {
-            KaisetsuCoin coin = Instantiate(coinPrefab) as KaisetsuCoin;
+            KaisetsuCoin coin = Instantiate(coinPrefab);
             coin.SetYen(true);
             coin.transform.parent = transform;
         }

@@ -57,7 +57,7 @@ public class LoginBounus : TouchObject
         int lastMonths = (lastDate.Year * 12) + lastDate.Month;
 
         // The start month is month 1.
-        int month = Convert.ToInt32(lastMonths - startMonths) + 1;
+        int month = lastMonths - startMonths + 1;
         Logger.Log("startMonths : " + startMonths + " lastMonths : " + lastMonths + "month : " + month);
 
         if (month > 12) {

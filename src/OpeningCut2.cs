@@ -29,7 +29,7 @@ public class OpeningCut2 : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		this.webAPI = GameObject.FindObjectOfType (typeof(WebAPI)) as WebAPI;
+		this.webAPI = FindObjectOfType<WebAPI> ();
 	}
 	
 	// Update is called once per frame

@@ -321,7 +321,7 @@ public class SELib
 	}
 
 	public void TransactionPurchased(bool restore,string transactionId, string productId, string token, Action<IDictionary> action){
-		TransactionPurchased (restore, (string)null, transactionId, productId, token, action);
+		TransactionPurchased (restore, null, transactionId, productId, token, action);
 	}
 
 	/// <summary>
@@ -461,10 +461,10 @@ public class SELib
 	/// that object across a scene load, so a later call may create a fresh one.
 	/// </summary>
 	private APITask GetAPITask(){
-		APITask apiTask = UnityEngine.Object.FindObjectOfType(typeof(APITask)) as APITask;
+		APITask apiTask = UnityEngine.Object.FindObjectOfType<APITask>();
 		if(!apiTask){
 			GameObject gameObject = new GameObject("APITask");
-			apiTask = gameObject.gameObject.AddComponent(typeof(APITask)) as APITask;
+			apiTask = gameObject.AddComponent<APITask>();
 		}
 		return apiTask;
 	}

@@ -27,11 +27,11 @@ public class TouchManager : MonoBehaviour {
 			// While a press is active only the first touch drags the captured object; no new hit
 			// test is made.
 			if (pressed) {
-				touchObject.OnTouchDrag ((Vector2)Camera.main.ScreenToWorldPoint (touch.position));
+				touchObject.OnTouchDrag (Camera.main.ScreenToWorldPoint (touch.position));
 			} else {
 				touchObject = null;
 				Vector3 pos = Camera.main.ScreenToWorldPoint (touch.position);
-				Collider2D[] col = Physics2D.OverlapPointAll ((Vector2)pos);
+				Collider2D[] col = Physics2D.OverlapPointAll (pos);
 				if (col.Length > 0) {
 					Collider2D c = col [0];
 
@@ -47,7 +47,7 @@ public class TouchManager : MonoBehaviour {
 
 						if (c.gameObject.GetComponent<TouchObject>()) {
 
-							touchObject = (TouchObject)c.gameObject.GetComponent<TouchObject> ();
+							touchObject = c.gameObject.GetComponent<TouchObject> ();
 							touchObject.OnTouchDown ();
 							pressed = true;
 						}
