@@ -77,14 +77,12 @@ public class BinderManager : MonoBehaviour {
 		wWWFileLoader.ChangeBinderNumberSprite (volNumberSpriteRenderer, vol);
 		wWWFileLoader.ChangeBinderTitleSprite (titleSpriteRenderer, vol, page);
 
-		SpriteRenderer tabSpriteRenderer = tabs [0].GetComponent<SpriteRenderer> ();
 		for (int i = 0; i < tabs.Length; i++) {
 			wWWFileLoader.GetBinderTabSprite (tabs [i], vol, i+1, false);
 			wWWFileLoader.GetBinderTabSprite (tabs [i], vol, i+1, true);
 		}
 
 		bool [] cards = FindObjectOfType<WebAPI> ().GetCardInfo (vol);
-		SpriteRenderer cardSpriteRenderer = binderCards [0].GetComponent<SpriteRenderer> ();
 		for (int i = 0; i < binderCards.Length; i++) {
 			binderCards [i].gameObject.SetActive (false);
 			int cardIndex = (page - 1) * 6 + i;

@@ -14,10 +14,7 @@ public class IncentiveManager : MonoBehaviour {
 	
 	void Awake() {
 		WWWFileLoader wwwFileLoader = FindObjectOfType<WWWFileLoader>();
-		int canShowBinderNum = DoraDate.GetInstance().GetCanShowBinderNum();
-		// The month from Global replaces the value from DoraDate, so only the month decides how
-		// many binders load.
-		canShowBinderNum = Global.GetInstance().month;
+		int canShowBinderNum = Global.GetInstance().month;
 		for (int i = 0; i < binders.Length; i++) {
 			// Binder volumes are 1-based: binders[0] gets volume 1.
 			if (i < canShowBinderNum) {

@@ -479,9 +479,7 @@ public class SELib
 		
 		AndroidJavaClass pluginClass = new AndroidJavaClass("jp.zenledex.util.unity.Users");
 		//版本情報を取得する
-		string version = pluginClass.CallStatic<string>("getVersion", unityActivity);
-		
-		return version;
+		return pluginClass.CallStatic<string>("getVersion", unityActivity);
 	}
 	/// <summary>
 	/// Returns the PackageInfo of this app's own package, requested with the GET_ACTIVITIES flag.
@@ -493,9 +491,7 @@ public class SELib
 		
 		AndroidJavaObject unityActivityApplicationContext = unityActivity.Call<AndroidJavaObject>("getApplicationContext");
 		AndroidJavaObject packageManager = unityActivityApplicationContext.Call<AndroidJavaObject>("getPackageManager");
-		AndroidJavaObject preferedapplications = packageManager.Call<AndroidJavaObject>("getPackageInfo", new object[]{unityActivityApplicationContext.Call<string>("getPackageName"),packageManager.GetStatic<int>("GET_ACTIVITIES")});
-		
-		return preferedapplications;
+		return packageManager.Call<AndroidJavaObject>("getPackageInfo", new object[]{unityActivityApplicationContext.Call<string>("getPackageName"),packageManager.GetStatic<int>("GET_ACTIVITIES")});
 	}
 
 

@@ -16,7 +16,6 @@ public class SELibListener : MonoBehaviour {
 		if(this.gameObject.active){
 			StartCoroutine(WaitDate());
 		}
-		WebAPI webAPI = FindObjectOfType<WebAPI>();
 
 		// DKids builds read the udid and an ID from the launch intent extras; an empty ID becomes
 		// "__not_dkits__". Other builds with no saved seuid ask the plugin for a udid, and
@@ -89,11 +88,10 @@ public class SELibListener : MonoBehaviour {
 	}
 	
 	private void GetGCMRegistIdCompleted(string regId){
-		string token = regId;
-		if(token != null){
+		if(regId != null){
 			Action<IDictionary> action = delegate(IDictionary _json) {
 			};
-			SELib.Instance().RegistToken(token, action);
+			SELib.Instance().RegistToken(regId, action);
 		}
 	}
 	

@@ -34,8 +34,7 @@ public class WWWFileLoader : MonoBehaviour {
 	/// index 4 gives card_005.png, and the back gives card_005r.png.
 	/// </summary>
 	public static string GetCardUrl(int vol, int index, bool isBack){
-		int _index = index + 1;
-		return string.Format ("vol{0}/card/card_{1:D3}{2}.png", vol, _index, (isBack ? "r" : string.Empty));
+		return string.Format ("vol{0}/card/card_{1:D3}{2}.png", vol, index + 1, (isBack ? "r" : string.Empty));
 	}
 
 	public static string GetBinderUrl(int vol){
@@ -52,7 +51,7 @@ public class WWWFileLoader : MonoBehaviour {
 	}
 
 	public void ChangeBinderNumberSprite(SpriteRenderer sr, int vol){
-		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + "" + GetBinderNumberUrl (vol);
+		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + GetBinderNumberUrl (vol);
 		StartCoroutine (LoadBinderNumberSprite (sr, url));
 	}
 
@@ -65,7 +64,7 @@ public class WWWFileLoader : MonoBehaviour {
 	}
 
 	public void ChangeBinderTitleSprite(SpriteRenderer sr, int vol, int page){
-		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + "" + GetBinderTitleUrl (vol, page);
+		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + GetBinderTitleUrl (vol, page);
 		StartCoroutine (LoadBinderTitleSprite (sr, url));
 	}
 
@@ -82,7 +81,7 @@ public class WWWFileLoader : MonoBehaviour {
 	}
 
 	public void GetBinderTabSprite(BinderTab tab, int vol, int page, bool isOn){
-		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + "" + GetBinderTabUrl (vol, page, isOn);
+		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + GetBinderTabUrl (vol, page, isOn);
 		StartCoroutine (LoadBinderTabSprite (tab, url, isOn));
 	}
 
@@ -99,7 +98,7 @@ public class WWWFileLoader : MonoBehaviour {
 	}
 
 	public void GetCardUrlSprite(SpriteRenderer sr, int vol, int index, bool isBack){
-		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + "" + GetCardUrl (vol, index, isBack);
+		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + GetCardUrl (vol, index, isBack);
 
 		if(!Defines.isDKids())
 			Debug.Log (">>> url " + url);
@@ -117,7 +116,7 @@ public class WWWFileLoader : MonoBehaviour {
 	}
 
 	public void GetBinder(Image binder, int vol){
-		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + "" + GetBinderUrl(vol);
+		string url = (Debug.isDebugBuild ? ResoucesUrlDev : ResoucesUrl) + GetBinderUrl(vol);
 		StartCoroutine (LoadBinderSprite (binder, url));
 	}
 }

@@ -253,8 +253,7 @@ public class WebAPI : MonoBehaviour {
 
 	IEnumerator __GetDate (string userId)
 	{
-		int appId = 0;
-		appId = SELib.Instance ().application;
+		int appId = SELib.Instance ().application;
 
 		var www = new WWW (string.Format (Debug.isDebugBuild ? Date_API_DEV : Date_API, SaveData.GetSEUID (), appId));
 
