@@ -43,10 +43,10 @@ public class BattleCard : TouchObject {
 	{
 		FindObjectOfType<BattleManager>().OnButtonSelected(character, number);
 		FindObjectOfType<SoundManager> ().PlayBattleSelect ();
-		EnableTap();
+		DisableTap();
 	}
 
-	private void EnableTap()
+	private void DisableTap()
 	{
 		BattleCard[] cards = FindObjectsOfType<BattleCard> ();
 		foreach(BattleCard c in cards) {

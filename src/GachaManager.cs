@@ -97,9 +97,9 @@ public class GachaManager : TouchObject {
 		pocketFront.SetActive (true);
 		GachaCard gachaCard = Instantiate (gachaCardPrefab);
 
-		int seed = UnityEngine.Random.Range (7, 30);
+		int randomCard = UnityEngine.Random.Range (7, 30);
 		WWWFileLoader wWWFileLoader = FindObjectOfType<WWWFileLoader> ();
-		int setCardVal = useGold ? goaldCardIndex : seed;
+		int setCardVal = useGold ? goaldCardIndex : randomCard;
 		int setCardVol = Global.GetInstance ().GetVolForSelectMonth ();
 
 		if (Global.GetInstance ().IsLoginBounus ()) {

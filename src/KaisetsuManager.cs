@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// The base for addition game panels: tapping hides the comic and shows the game, and choosing a
-/// number ends the panel.
+/// The base for the explanation game panels: tapping hides the comic and shows the game, and
+/// choosing a number ends the panel.
 /// </summary>
 public class KaisetsuManager : TouchObject {
 

@@ -25,7 +25,7 @@ public class OpeningManager : MonoBehaviour
 	/// <summary>
 	/// Quits whichever dialog button is pressed; the result is ignored.
 	/// </summary>
-	static Action<bool> bw = (result) => {
+	static Action<bool> quitOnAnswer = (result) => {
 			Application.Quit ();
 		};
 
@@ -67,7 +67,7 @@ public class OpeningManager : MonoBehaviour
 			if (this.waitTime > 5.0f) {
 				this.error = true;
 				DialogManager.Instance.SetLabel ("はい", "いいえ", "とじる");
-				DialogManager.Instance.ShowSubmitDialog ("インターネットの接続を確認してください。Android6端末をご利用の方は、端末の「設定」→「アプリ」→「ドラえもん」→「許可」を選択して「連絡先」をオンにしてください。", OpeningManager.bw);
+				DialogManager.Instance.ShowSubmitDialog ("インターネットの接続を確認してください。Android6端末をご利用の方は、端末の「設定」→「アプリ」→「ドラえもん」→「許可」を選択して「連絡先」をオンにしてください。", OpeningManager.quitOnAnswer);
 			}
 		}
 	}

@@ -228,16 +228,16 @@ public class WebAPI : MonoBehaviour {
 	private SEDate seDate;
 	private UserObject userObject;
 	private APIToken apiToken;
-	private string s = string.Empty;
+	private string signingKey = string.Empty;
 
 	void Awake ()
 	{
 		DontDestroyOnLoad (gameObject);
 
 		if (Defines.isAppStoreGooglePlayBuild ()) {
-			s = s_store;
+			signingKey = s_store;
 		} else {
-			s = s_selterix;
+			signingKey = s_selterix;
 		}
 	}
 
@@ -404,7 +404,7 @@ public class WebAPI : MonoBehaviour {
 	{
 		System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
 		Byte[] srcByte = encoding.GetBytes(srcStr);
-		Byte[] keyByte = encoding.GetBytes(s);
+		Byte[] keyByte = encoding.GetBytes(signingKey);
 		HMACSHA256 dataMACsha256 = new HMACSHA256(keyByte);
 
 		Byte[] hmsha256 = dataMACsha256.ComputeHash(srcByte);  
