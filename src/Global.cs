@@ -115,7 +115,7 @@ public class Global
             Debug.Log("dist " + dist);
 
         // Thirty-day blocks starting at 1, e.g. 65 days gives 3.
-        month = (dist / 30) + 1;
+        month = (dist / DoraDate.UpdatingTheNumberOfDays) + 1;
     }
 
     public bool IsLoginBounus()

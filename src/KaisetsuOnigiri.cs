@@ -52,7 +52,7 @@ public class KaisetsuOnigiri : TouchObject {
 		// Scatters it inside x -3.5..3.5, y -1..2; the bottom of that range is the same as the
 		// drag limit.
 		newPos.x = Random.Range (-3.5f, 3.5f);
-		newPos.y = Random.Range (-1f, 2f);
+		newPos.y = Random.Range (MIN_Y, 2f);
 		transform.position = newPos;
 	}
 }
